@@ -676,6 +676,7 @@ namespace Algorithm
             switch (this.type)
             {
                 case TraverseRouteType.Close1:
+                case TraverseRouteType.Close2:
                 case TraverseRouteType.DoubleConnexio:
                     return this.isTInRangeHelper(results[5]);
                 case TraverseRouteType.SingleConnexio:

@@ -201,6 +201,9 @@ public class TraverseCalculationTests
         var close1 = new TraverseCalculation(TraverseRouteType.Close1, Close1(0, MistypedLoop));
         Assert.False(close1.isTInRange(close1.calculate()));
 
+        var close2 = new TraverseCalculation(TraverseRouteType.Close2, Close2(0, MistypedLoop));
+        Assert.False(close2.isTInRange(close2.calculate()));
+
         var single = new TraverseCalculation(TraverseRouteType.SingleConnexio,
             Known(Measure(Route, 0, new double[] { 0, 0, 1, 0, 0, 0 }), Route, 0, 1, 5));
         Assert.False(single.isTInRange(single.calculate()));

@@ -383,8 +383,8 @@ namespace Algorithm
             // ③ 角度表差计算
             double tempAngle = (CoorConversion.BackwardCalculate(points[count - 2].actualCor, points[count - 1].actualCor))[0];
             // Angular misclosure is the computed azimuth of the last leg minus the known azimuth
-            // of the end edge from count-2 to count-1.
-            results[0] = points[count - 2].azimuth - tempAngle;
+            // of the end edge from count-2 to count-1, brought into [-π, π).
+            results[0] = MathTools.ProcessRadInNormalRange(points[count - 2].azimuth - tempAngle + Math.PI) - Math.PI;
 
             // ④ 角度格式分配
             tempAngle = results[0] / (count - 2);
@@ -656,8 +656,8 @@ namespace Algorithm
         /// <returns></returns>
         private bool isFbInRangeHelper(double result)
         {
-            // fb_allow is converted with Deg2Rad, because fB is held in radians.
-            if (Math.Abs(result) <= MathTools.Deg2Rad(fb_allow))
+            // fb_allow is in arcseconds and fB in radians.
+            if (Math.Abs(result) <= MathTools.Deg2Rad(fb_allow / 3600))
                 return true;
             else
                 return false;

@@ -133,20 +133,23 @@ public class TraverseCalculationTests
         AssertAdjusted(points, Loop, LoopErrors, 1);
     }
 
-    [Fact]
-    public void DoubleConnexio_WithRightAngles_ClosesOnBothKnownEdges()
+    [Theory]
+    [InlineData(1720)]
+    [InlineData(1600)] // the end edge points due north, so the computed azimuth turns back past zero
+    public void DoubleConnexio_WithRightAngles_ClosesOnBothKnownEdges(double endY)
     {
+        Coordinate[] route = Route.Take(5).Append(new Coordinate(1290, endY)).ToArray();
         double[] errors = { 0, 0.02, -0.015, 0.01, 0, 0 };
-        TraversePoint[] points = Known(Measure(Route, 6 * Second, errors, isLeft: false), Route, 0, 1, 4, 5);
+        TraversePoint[] points = Known(Measure(route, 6 * Second, errors, isLeft: false), route, 0, 1, 4, 5);
         double[] results = new TraverseCalculation(TraverseRouteType.DoubleConnexio, points, isLeft: false).calculate();
 
-        Coordinate f = Misclosure(Route, errors, 1, 4);
+        Coordinate f = Misclosure(route, errors, 1, 4);
         // Each right angle read too large turns the route back by as much.
         Assert.Equal(-4 * 6 * Second, results[0], 10);
         Assert.Equal(Enumerable.Range(1, 3).Sum(i => points[i].distance), results[1], 6);
         Assert.Equal(f.x, results[2], 6);
         Assert.Equal(f.y, results[3], 6);
-        AssertAdjusted(points, Route, errors);
+        AssertAdjusted(points, route, errors);
     }
 
     [Fact]
@@ -181,13 +184,13 @@ public class TraverseCalculationTests
     }
 
     [Fact]
-    public void IsFbInRange_RefusesAnAngleMistypedByTensOfDegrees()
+    public void IsFbInRange_RefusesAnAngleMistypedByAMinute()
     {
         var good = new TraverseCalculation(TraverseRouteType.Close1, Close1(8 * Second, LoopErrors));
         Assert.True(good.isFbInRange(good.calculate()));
 
         TraversePoint[] points = Close1(0, LoopErrors);
-        points[2].traverseAngle += Math.PI / 3;
+        points[2].traverseAngle += 60 * Second;
         var mistyped = new TraverseCalculation(TraverseRouteType.Close1, points);
         Assert.False(mistyped.isFbInRange(mistyped.calculate()));
     }
